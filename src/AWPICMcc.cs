@@ -88,12 +88,12 @@ namespace SelvoVan.Interfaces.AlarmWatchPlugIns.AWPICMcc
         }
 
         /// <summary>
-        /// Board callback. An Error drops the board reference, so the next alarm event looks for
-        /// the board again. Lesser severities only report status.
+        /// Board callback. An Error from the current board drops the reference, so the next
+        /// alarm event looks for the board again. Lesser severities only report status.
         /// </summary>
         void iMccBoardInterface_OnMccEvent(object sender, MccEventArgs e)
         {
-            if (e.Severity == Severity.Error)
+            if (e.Severity == Severity.Error && sender == iMccBoardInterface)
             {
                 iMccBoardInterface = null;
             }
