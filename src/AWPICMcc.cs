@@ -79,9 +79,8 @@ namespace SelvoVan.Interfaces.AlarmWatchPlugIns.AWPICMcc
                 {
                     // The camera number is narrowed to short for EventInformation, so values
                     // outside the short range wrap.
-                    var cameraNumber = evt.Camera.Number;
                     iMccBoardInterface.OpenRelay(
-                        new EventInformation((short) cameraNumber, evt.ToString(), evt.TimeCode),
+                        new EventInformation((short) evt.Camera.Number, evt.ToString(), evt.TimeCode),
                         AWPICMccConfiguration.RelayOpenTime);
                 }
             }
